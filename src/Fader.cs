@@ -212,9 +212,10 @@ public class Fader : MonoBehaviour {
 		for (int i=0; i<fadeInfo.Length; i++) {
 			for(int j=0; j<fadeInfo[i].materialsLen; j++)
 			{
-		 		// The colour is set to white with the final alpha before the shader is restored,
-		 		// not to the saved colors.
-		 		fadeInfo[i].smr.materials[j].SetColor (ColorProperty, new Color(1,1,1,inAlpha));
+		 		// The saved colour comes back with the final alpha before the shader is restored.
+		 		Color c = fadeInfo[i].colors[j];
+		 		c.a = inAlpha;
+		 		fadeInfo[i].smr.materials[j].SetColor (ColorProperty, c);
 				fadeInfo[i].smr.materials[j].shader = Shader.Find (fadeInfo[i].originShaderName[j]);
 			}
 		}

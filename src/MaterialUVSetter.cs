@@ -28,9 +28,9 @@ public class MaterialUVSetter : MonoBehaviour {
 
         for (int i = 0; i < mMeshOfFilter.uv.Length; i++)
         {
-            // Both axes are scaled by TileCountX, so the tile fits only when the counts are equal;
-            // UV 1 becomes 0.2 with 5 tiles.
-            mOriginalUVs[i] = mMeshOfFilter.uv[i] / TileCountX;
+            // Each axis is scaled by its own tile count; UV 1 becomes 0.2 with 5 tiles.
+            mOriginalUVs[i].x = mMeshOfFilter.uv[i].x / TileCountX;
+            mOriginalUVs[i].y = mMeshOfFilter.uv[i].y / TileCountY;
         }
 
 

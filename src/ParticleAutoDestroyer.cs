@@ -13,5 +13,12 @@ public class ParticleAutoDestroyer : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+        foreach (ParticleSystem particle in Particles)
+        {
+            if (particle.IsAlive())
+                return;
+        }
+
+        Destroy(gameObject);
     }
 }
