@@ -1,0 +1,58 @@
+using System;
+using System.Net.Sockets;
+using System.Reflection;
+using FG_ProtocolAuth;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+public class NetworkTests
+{
+    static AsyncSocket Socket(int port)
+    {
+        GameObject overlay = new GameObject("waiting");
+        AsyncSocket socket = new GameObject("socket").AddComponent<AsyncSocket>();
+        foreach ((string field, object value) in new (string, object)[] { ("_serverAddress", "127.0.0.1"), ("_serverPort", port), ("_waitingOverlay", overlay) })
+            typeof(AsyncSocket).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(socket, value);
+        return socket;
+    }
+
+    [Fact]
+    public void BuyCharacterAnswerComesBackToItsRecvHandlerOnTheMainThread()
+    {
+        LobbyServer server = new LobbyServer(0);
+        server.Start();
+        AsyncSocket socket = Socket(server.Port);
+        object answer = null;
+        socket.AsyncProcess(recv =>
+        {
+            CLS_BUY_CHARACTER_REQ request = CLS_BUY_CHARACTER_REQ.CreateInstance();
+            request.m_nType = 5;
+            socket.Send(request, recv);
+        }, received => answer = received, error => throw error);
+
+        for (int frame = 0; frame < 200 && answer == null; frame++)
+        {
+            System.Threading.Thread.Sleep(10);
+            Host.Frame(0.01f);
+        }
+        LSC_BUY_CHARACTER_ACK ack = Assert.IsType<LSC_BUY_CHARACTER_ACK>(answer);
+        Assert.Equal("FG_ProtocolAuth.LSC_BUY_CHARACTER_ACK", ack.repository_id());
+        Assert.Equal(5, ack.m_buyCharacter.m_nCharacter_type);
+        Assert.True(ack.m_nResult > 0);
+        server.Stop();
+    }
+
+    [Fact]
+    public void WithNoServerTheErrorHandlerGetsTheException()
+    {
+        LobbyServer server = new LobbyServer(0);
+        server.Start();
+        server.Stop();
+        bool sent = false;
+        Exception failure = null;
+        Socket(server.Port).AsyncProcess(recv => sent = true, received => { }, error => failure = error);
+        Assert.IsType<SocketException>(failure);
+        Assert.False(sent);
+    }
+}
