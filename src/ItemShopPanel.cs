@@ -111,6 +111,7 @@ public class ItemShopPanel : MenuPanel
             _disableInfo[0].text = TableManager.GetLocalBase(1092).Text;
             _disableInfo[1].text = TableManager.GetLocalBase(1092).Text;
             _disableInfo[2].text = TableManager.GetLocalBase(1092).Text;
+            _disableInfo[3].text = TableManager.GetLocalBase(1092).Text;
             _disableInfo[4].text = TableManager.GetLocalBase(1092).Text;
         }
     }

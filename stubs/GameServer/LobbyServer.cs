@@ -1,9 +1,11 @@
 // Stand-in for the game's server, which can't be had here. It keeps one account in memory and answers
-// each lobby request from it, on loopback, with the framing of AsyncSocketBase. A result above 0 is
-// success.
-// Buying an item maps its product id to the inventory: kind = (id - 1) % 4 is hp, power, shield or
-// coin, and tier = (id - 1) / 4 gives 1 more of that kind (ids 1-4), 10 more (5-8), 60 more
-// minutes (9-12), or the special pack (13-16).
+// each lobby request from it, on loopback, with the framing of AsyncSocketBase. Prices come from the
+// game's tables; a result above 0 is success, 0 means too few coins or medals, or a level at its
+// maximum of 10.
+// Product ids from 101 are the exchange shop's and give its Coin column. Below that, a product id
+// maps to the inventory: kind = (id - 1) % 4 is hp, power, shield or coin, and tier = (id - 1) / 4
+// gives 1 more of that kind (ids 1-4), 10 more (5-8), 60 more minutes (9-12), or the special pack
+// (13-16).
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -91,11 +93,32 @@ namespace GameServer
             return character;
         }
 
+        /// <summary>Takes the price from the account, or leaves it as it is when it can't pay.</summary>
+        bool Pay(int coin, int medal)
+        {
+            if (coin > User.m_Coin || medal > User.m_Medal)
+                return false;
+            User.m_Coin -= coin;
+            User.m_Medal -= medal;
+            return true;
+        }
+
+        static ref int Level(CharacterInfo character, int type)
+        {
+            if (type == 0) return ref character.m_nUpgradeFuel;
+            if (type == 1) return ref character.m_nUpgradePower;
+            if (type == 2) return ref character.m_nUpgradeSpeed;
+            if (type == 3) return ref character.m_nUpgradeReload;
+            return ref character.m_nUpgradeRange;
+        }
+
         Protocol Answer(Protocol request)
         {
             if (request is CLS_BUY_CHARACTER_REQ buy)
             {
                 LSC_BUY_CHARACTER_ACK answer = LSC_BUY_CHARACTER_ACK.CreateInstance();
+                if (!Pay(0, TableManager.GetUnitBase(buy.m_nType).Price))
+                    return answer;
                 answer.m_buyCharacter = AddCharacter(buy.m_nType);
                 answer.m_nResult = 1;
                 return answer;
@@ -104,13 +127,12 @@ namespace GameServer
             {
                 LSC_UPGRADE_CHARACTER_ACK answer = LSC_UPGRADE_CHARACTER_ACK.CreateInstance();
                 CharacterInfo character = Characters.elementVector.Find(c => c.m_nCharacter_key == upgrade.m_charSeq);
-                if (character == null)
+                if (character == null || upgrade.m_nType > 4 || Level(character, upgrade.m_nType) >= 10)
                     return answer;
-                if (upgrade.m_nType == 0) character.m_nUpgradeFuel++;
-                if (upgrade.m_nType == 1) character.m_nUpgradePower++;
-                if (upgrade.m_nType == 2) character.m_nUpgradeSpeed++;
-                if (upgrade.m_nType == 3) character.m_nUpgradeReload++;
-                if (upgrade.m_nType == 4) character.m_nUpgradeRange++;
+                TBL.Upgrade.Sheet1.Values price = TableManager.GetUpgrade(character.m_nCharacter_type * 100 + Level(character, upgrade.m_nType));
+                if (!Pay(new[] { price.Fuel, price.Power, price.Speed, price.Reload, price.Range }[upgrade.m_nType], 0))
+                    return answer;
+                Level(character, upgrade.m_nType)++;
                 answer.m_buyCharacter = character;
                 answer.m_nResult = 1;
                 return answer;
@@ -118,14 +140,23 @@ namespace GameServer
             if (request is CLS_BUY_ITEM_REQ item)
             {
                 LSC_BUY_ITEM_ACK answer = LSC_BUY_ITEM_ACK.CreateInstance();
+                answer.m_InventoryInfo = Inventory;
                 int kind = (item.m_nProductID - 1) % 4, tier = (item.m_nProductID - 1) / 4;
-                if (tier == 3)
+                if (item.m_nProductID > 100)
+                {
+                    TBL.ItemShop.ExchangeShop.Values exchange = TableManager.GetExchangeShopBaseProduct(item.m_nProductID);
+                    if (!Pay(exchange.PriceCoin, exchange.PriceMedal))
+                        return answer;
+                    User.m_Coin += exchange.Coin;
+                }
+                else if (!Pay(TableManager.GetItemProduct(item.m_nProductID).PriceCoin, TableManager.GetItemProduct(item.m_nProductID).PriceMedal))
+                    return answer;
+                else if (tier == 3)
                     Inventory.m_SpecailPack++;
                 else if (tier == 2)
                     AddTo(kind, ref Inventory.m_HpRemainTime, ref Inventory.m_PowerRemainTime, ref Inventory.m_ShieldRemainTime, ref Inventory.m_CoinRemainTime, 60);
                 else
                     AddTo(kind, ref Inventory.m_HpCount, ref Inventory.m_PowerCount, ref Inventory.m_ShieldCount, ref Inventory.m_CoinCount, tier == 0 ? 1 : 10);
-                answer.m_InventoryInfo = Inventory;
                 answer.m_nResult = 1;
                 return answer;
             }

@@ -1,14 +1,13 @@
-// Stand-in for the Unity engine, which can't be had here: only the members that the game's scripts
-// call, plain, with no rendering. Host does the engine's part: Host.Frame runs one frame, Host.Assets
-// holds what Resources.Load returns, Host.Device keeps what a device would show (URLs, sounds).
+// Stand-in for the Unity engine and its UI, which can't be had here (DOTween.cs stands in for the
+// tween library's namespace): only the members that the game's scripts call, plain, with no
+// rendering. Host does the engine's part: Host.Frame runs one frame, Host.Assets holds what
+// Resources.Load returns, Host.Device keeps what a device would show (URLs, sounds).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-
-namespace DG.Tweening { }
 
 namespace UnityEngine
 {
@@ -83,6 +82,7 @@ namespace UnityEngine
         void Collect<T>(List<T> found, bool includeInactive)
         {
             if (!includeInactive && !active) return;
+            if (transform is T own) found.Add(own);
             found.AddRange(components.OfType<T>());
             foreach (Transform child in transform.children) child.gameObject.Collect(found, includeInactive);
         }
@@ -383,5 +383,39 @@ namespace UnityEngine
     public static class Application
     {
         public static void OpenURL(string url) { Host.Device.Add("url " + url); }
+    }
+
+    public class AudioClip : Object { }
+
+    public class AudioSource : Behaviour
+    {
+        public void PlayOneShot(AudioClip clip) { Host.Device.Add("sound " + clip.name); }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+        public string text = "";
+    }
+
+    public class Image : Behaviour
+    {
+        public Sprite sprite;
+        public float fillAmount = 1f;
+    }
+
+    public class Selectable : Behaviour
+    {
+        /// <summary>Moves the UI focus here; nothing is drawn for it.</summary>
+        public void Select() { }
+    }
+
+    public class Button : Selectable { }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn;
     }
 }

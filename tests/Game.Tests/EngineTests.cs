@@ -118,6 +118,7 @@ public class EngineTests
     public void ExtensionInvokeCallsThePublicMethodWithItsOptionsAfterTheDelay()
     {
         Probe probe = new GameObject("probe").AddComponent<Probe>();
+        probe.MethodName = "Ping";
         probe.Time = 100f;
         probe.Invoke("Take", "now", 0f);
         Assert.Equal("now", probe.options);

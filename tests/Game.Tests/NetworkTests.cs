@@ -1,8 +1,8 @@
 using System;
 using System.Net.Sockets;
-using System.Reflection;
 using FG_ProtocolAuth;
 using GameServer;
+using Lobby;
 using UnityEngine;
 using Xunit;
 
@@ -10,10 +10,10 @@ public class NetworkTests
 {
     static AsyncSocket Socket(int port)
     {
-        GameObject overlay = new GameObject("waiting");
         AsyncSocket socket = new GameObject("socket").AddComponent<AsyncSocket>();
-        foreach ((string field, object value) in new (string, object)[] { ("_serverAddress", "127.0.0.1"), ("_serverPort", port), ("_waitingOverlay", overlay) })
-            typeof(AsyncSocket).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(socket, value);
+        LobbyScene.Set(socket, "_serverAddress", "127.0.0.1");
+        LobbyScene.Set(socket, "_serverPort", port);
+        LobbyScene.Set(socket, "_waitingOverlay", new GameObject("waiting"));
         return socket;
     }
 
@@ -27,7 +27,7 @@ public class NetworkTests
         socket.AsyncProcess(recv =>
         {
             CLS_BUY_CHARACTER_REQ request = CLS_BUY_CHARACTER_REQ.CreateInstance();
-            request.m_nType = 5;
+            request.m_nType = 3;
             socket.Send(request, recv);
         }, received => answer = received, error => throw error);
 
@@ -38,7 +38,7 @@ public class NetworkTests
         }
         LSC_BUY_CHARACTER_ACK ack = Assert.IsType<LSC_BUY_CHARACTER_ACK>(answer);
         Assert.Equal("FG_ProtocolAuth.LSC_BUY_CHARACTER_ACK", ack.repository_id());
-        Assert.Equal(5, ack.m_buyCharacter.m_nCharacter_type);
+        Assert.Equal(3, ack.m_buyCharacter.m_nCharacter_type);
         Assert.True(ack.m_nResult > 0);
         server.Stop();
     }
