@@ -6,7 +6,7 @@
 // maps to the inventory: kind = (id - 1) % 4 is hp, power, shield or coin, and tier = (id - 1) / 4
 // gives 1 more of that kind (ids 1-4), 10 more (5-8), 60 more minutes (9-12), or the special pack
 // (13-16).
-using System.IO;
+using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -60,8 +60,9 @@ namespace GameServer
                     new Thread(() => Serve(client)) { IsBackground = true }.Start();
                 }
             }
-            catch (SocketException)
+            catch (Exception)
             {
+                // Stopped.
             }
         }
 
@@ -80,8 +81,9 @@ namespace GameServer
                         AsyncSocketBase.WriteFrame(client.GetStream(), packet);
                     }
                 }
-                catch (IOException)
+                catch (Exception)
                 {
+                    // The client left, or sent what this server doesn't answer.
                 }
             }
         }
