@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The scene's connection to the game server, at the address and port that the scene sets. Each
-/// answer is handed to the recv handler of the last Send, on the main thread, in Update.
+/// The scene's connection to the game server, at the address and port that the scene sets. The
+/// answers come in the order of the requests, and each is handed to the recv handler of its Send,
+/// on the main thread, in Update.
 /// </summary>
 public class AsyncSocket : AsyncSocketBase
 {
@@ -14,7 +16,7 @@ public class AsyncSocket : AsyncSocketBase
     [SerializeField] GameObject _waitingOverlay;
 
     public Action disconnected;
-    Recv_Process _recvProcess;
+    readonly Queue<Recv_Process> _recvProcesses = new Queue<Recv_Process>();
 
     void Awake()
     {
@@ -51,7 +53,7 @@ public class AsyncSocket : AsyncSocketBase
 
     public void Send(ReaL.Protocol protocol, Recv_Process recv)
     {
-        _recvProcess = recv;
+        _recvProcesses.Enqueue(recv);
         ReaL.Packet packet = new ReaL.Packet();
         protocol.WritePacket(packet);
         SendPacket(packet);
@@ -64,11 +66,12 @@ public class AsyncSocket : AsyncSocketBase
         {
             if (protocol != null)
             {
-                if (_recvProcess != null) _recvProcess(protocol);
+                _recvProcesses.Dequeue()(protocol);
                 continue;
             }
 
             Close();
+            _recvProcesses.Clear();
             if (disconnected != null) disconnected();
         }
     }
