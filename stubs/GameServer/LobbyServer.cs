@@ -129,12 +129,15 @@ namespace GameServer
             {
                 LSC_UPGRADE_CHARACTER_ACK answer = LSC_UPGRADE_CHARACTER_ACK.CreateInstance();
                 CharacterInfo character = Characters.elementVector.Find(c => c.m_nCharacter_key == upgrade.m_charSeq);
-                if (character == null || upgrade.m_nType > 4 || Level(character, upgrade.m_nType) >= 10)
+                if (character == null || upgrade.m_nType > 4)
                     return answer;
-                TBL.Upgrade.Sheet1.Values price = TableManager.GetUpgrade(character.m_nCharacter_type * 100 + Level(character, upgrade.m_nType));
+                ref int level = ref Level(character, upgrade.m_nType);
+                if (level >= 10)
+                    return answer;
+                TBL.Upgrade.Sheet1.Values price = TableManager.GetUpgrade(character.m_nCharacter_type * 100 + level);
                 if (!Pay(new[] { price.Fuel, price.Power, price.Speed, price.Reload, price.Range }[upgrade.m_nType], 0))
                     return answer;
-                Level(character, upgrade.m_nType)++;
+                level++;
                 answer.m_buyCharacter = character;
                 answer.m_nResult = 1;
                 return answer;
@@ -151,14 +154,18 @@ namespace GameServer
                         return answer;
                     User.m_Coin += exchange.Coin;
                 }
-                else if (!Pay(TableManager.GetItemProduct(item.m_nProductID).PriceCoin, TableManager.GetItemProduct(item.m_nProductID).PriceMedal))
-                    return answer;
-                else if (tier == 3)
-                    Inventory.m_SpecailPack++;
-                else if (tier == 2)
-                    AddTo(kind, ref Inventory.m_HpRemainTime, ref Inventory.m_PowerRemainTime, ref Inventory.m_ShieldRemainTime, ref Inventory.m_CoinRemainTime, 60);
                 else
-                    AddTo(kind, ref Inventory.m_HpCount, ref Inventory.m_PowerCount, ref Inventory.m_ShieldCount, ref Inventory.m_CoinCount, tier == 0 ? 1 : 10);
+                {
+                    TBL.ItemShop.ProductList.Values product = TableManager.GetItemProduct(item.m_nProductID);
+                    if (!Pay(product.PriceCoin, product.PriceMedal))
+                        return answer;
+                    if (tier == 3)
+                        Inventory.m_SpecailPack++;
+                    else if (tier == 2)
+                        AddTo(kind, ref Inventory.m_HpRemainTime, ref Inventory.m_PowerRemainTime, ref Inventory.m_ShieldRemainTime, ref Inventory.m_CoinRemainTime, 60);
+                    else
+                        AddTo(kind, ref Inventory.m_HpCount, ref Inventory.m_PowerCount, ref Inventory.m_ShieldCount, ref Inventory.m_CoinCount, tier == 0 ? 1 : 10);
+                }
                 answer.m_nResult = 1;
                 return answer;
             }
