@@ -190,13 +190,15 @@ public class Fader : MonoBehaviour {
 
 		for (int i = 0; i < fadeInfo.Length; i++) {
 			//  기존 Material의 Shader 리소스이름 저장
-			fadeInfo[i].originShaderName = new string[fadeInfo[i].materialsLen];
+			if(fadeInfo[i].originShaderName == null)
+				fadeInfo[i].originShaderName = new string[fadeInfo[i].materialsLen];
 			for(int j=0; j<fadeInfo[i].materialsLen; j++)
 			{
 				if(fadeInfo[i].smr == null)
 					continue;
 				
-				fadeInfo[i].originShaderName[j] = fadeInfo[i].smr.materials[j].shader.name;
+				if(fadeInfo[i].smr.materials[j].shader != TransparentShader)
+					fadeInfo[i].originShaderName[j] = fadeInfo[i].smr.materials[j].shader.name;
 
 				//  해당 오브젝트의 Material의 Shader를 TransparentShader로 변경
 				fadeInfo[i].smr.materials[j].shader = TransparentShader;

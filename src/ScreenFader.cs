@@ -53,6 +53,7 @@ public class ScreenFader : MonoBehaviour {
         eFadeType = FadeType.FadeOut;
 
         bIsFading = true;
+        fFadeDir = 1.0f;
         this.enabled = true;
     }
 
@@ -64,6 +65,7 @@ public class ScreenFader : MonoBehaviour {
 
         bIsFading = true;
         bIsFadingOut = true;
+        fFadeDir = 1.0f;
         this.enabled = true;
     }
 

@@ -73,6 +73,7 @@ namespace DalmeLio
             }
             catch
             {
+                fs.Close();
                 return false;
             }
 
@@ -82,12 +83,12 @@ namespace DalmeLio
 
         #region 刪除
         /// 删除文件 
-        public void DeleteFTP(string fileName)
+        public bool DeleteFTP(string fileName)
         {
             try
             {
-                string uri = "ftp://" + this.ftpServerIP + "/" + fileName;
-                FtpWebRequest ftpWebRequest = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + "/" + fileName));
+                string uri = "ftp://" + this.ftpServerIP + ":" + this.ftpPort + "/" + fileName;
+                FtpWebRequest ftpWebRequest = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + ":" + this.ftpPort + "/" + fileName));
                 ftpWebRequest.Credentials = new NetworkCredential(this.ftpUserID, this.ftpPassword);
                 ftpWebRequest.KeepAlive = false;
                 ftpWebRequest.Method = WebRequestMethods.Ftp.DeleteFile;
@@ -100,9 +101,11 @@ namespace DalmeLio
                 sr.Close();
                 datastream.Close();
                 response.Close();
+                return true;
             }
             catch
             {
+                return false;
             }
         }
         #endregion
@@ -114,7 +117,7 @@ namespace DalmeLio
             try
             {
                 FtpWebRequest reqFTP;
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + "/" + filename));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + ":" + this.ftpPort + "/" + filename));
                 reqFTP.UseBinary = true;
                 reqFTP.UsePassive = this.usePassive;
                 reqFTP.Credentials = new NetworkCredential(this.ftpUserID, this.ftpPassword);
@@ -140,7 +143,7 @@ namespace DalmeLio
             try
             {
                 FtpWebRequest reqFTP;
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + "/" + subFolder));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + ":" + this.ftpPort + "/" + subFolder));
                 reqFTP.UseBinary = true;
                 reqFTP.UsePassive = this.usePassive;
                 reqFTP.Credentials = new NetworkCredential(this.ftpUserID, this.ftpPassword);
@@ -171,7 +174,7 @@ namespace DalmeLio
             try
             {
                 FtpWebRequest reqFTP;
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + "/" + subFolder ));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + ":" + this.ftpPort + "/" + subFolder ));
                 reqFTP.UseBinary = true;
                 reqFTP.UsePassive = this.usePassive;
                 reqFTP.Credentials = new NetworkCredential(this.ftpUserID, this.ftpPassword);
@@ -187,10 +190,11 @@ namespace DalmeLio
                     line = reader.ReadLine();
                 }
                 // to remove the trailing '\n'
-                result.Remove(result.ToString().LastIndexOf('\n'), 1);
+                if (result.Length > 0)
+                    result.Remove(result.ToString().LastIndexOf('\n'), 1);
                 reader.Close();
                 response.Close();
-                return result.ToString().Split('\n');
+                return result.Length > 0 ? result.ToString().Split('\n') : new string[0];
             }
             catch
             {
@@ -216,13 +220,14 @@ namespace DalmeLio
         // 从ftp服务器下载文件,并保存到指定路径,filename带全路径
         public bool Download(string localFullPathFile, string serverFullPathFile)
         {
+            FileStream outputStream = null;
             try
             {
                 checkDir(localFullPathFile);
                 FtpWebRequest reqFTP;
                 // write the file 
-                FileStream outputStream = new FileStream(localFullPathFile, System.IO.FileMode.Create);
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + "/" + serverFullPathFile));
+                outputStream = new FileStream(localFullPathFile, System.IO.FileMode.Create);
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + ":" + this.ftpPort + "/" + serverFullPathFile));
                 reqFTP.Method = WebRequestMethods.Ftp.DownloadFile;
                 reqFTP.UseBinary = true;
                 reqFTP.UsePassive = this.usePassive;
@@ -254,6 +259,11 @@ namespace DalmeLio
             }
             catch
             {
+                if (outputStream != null)
+                {
+                    outputStream.Close();
+                    File.Delete(localFullPathFile);
+                }
                 return false;
             }
         }
@@ -268,7 +278,7 @@ namespace DalmeLio
             Int64 fileSize=0;
             try
             {
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + "/" + filename));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + ":" + this.ftpPort + "/" + filename));
                 reqFTP.Method = WebRequestMethods.Ftp.GetFileSize;
                 reqFTP.UseBinary = true;
                 reqFTP.UsePassive = this.usePassive;
@@ -290,12 +300,12 @@ namespace DalmeLio
         #endregion
 
         /// 改名
-        public void Rename(string currentFilename, string newFilename)
+        public bool Rename(string currentFilename, string newFilename)
         {
             try
             {
                 FtpWebRequest reqFTP;
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + "/" + currentFilename));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + ":" + this.ftpPort + "/" + currentFilename));
                 reqFTP.Method = WebRequestMethods.Ftp.Rename;
                 reqFTP.RenameTo = newFilename;
                 reqFTP.UseBinary = true;
@@ -305,21 +315,22 @@ namespace DalmeLio
                 Stream ftpStream = response.GetResponseStream();
                 ftpStream.Close();
                 response.Close();
+                return true;
             }
             catch
             {
-
+                return false;
             }
         }
 
         /// 创建目录
-        public void MakeDir(string dirName)
+        public bool MakeDir(string dirName)
         {
             try
             {
                 // dirName = name of the directory to create.
                 FtpWebRequest reqFTP;
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + "/" + dirName));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + ":" + this.ftpPort + "/" + dirName));
                 reqFTP.Method = WebRequestMethods.Ftp.MakeDirectory;
                 reqFTP.UseBinary = true;
                 reqFTP.UsePassive = this.usePassive;
@@ -328,9 +339,11 @@ namespace DalmeLio
                 Stream ftpStream = response.GetResponseStream();
                 ftpStream.Close();
                 response.Close();
+                return true;
             }
             catch
             {
+                return false;
             }
         }
     }

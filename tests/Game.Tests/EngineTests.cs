@@ -51,6 +51,10 @@ public class EngineTests
         Assert.Equal(1, outCalls);
         Assert.Equal(1, inCalls);
         Assert.Equal(0f, GUI.color.a);
+
+        fader.FadeOutIn(() => outCalls++, () => inCalls++);
+        Run(12f);
+        Assert.Equal((2, 2), (outCalls, inCalls));
     }
 
     [Fact]
@@ -82,6 +86,9 @@ public class EngineTests
         Assert.Equal(false, completed);
         Assert.Equal(0f, material.GetColor("_Color").a);
         Assert.Same(fader.TransparentShader, material.shader);
+        fader.SetFadeIn(1f);
+        Run(1.2f);
+        Assert.Same(Shader.Find("Standard"), material.shader);
     }
 
     [Fact]

@@ -3,10 +3,10 @@ using System.IO;
 using DalmeLio;
 using Xunit;
 
-// Needs the FTP server that .ci/run starts: 127.0.0.1 port 21, user and password "lobby".
+// Needs the FTP server that .ci/run starts: 127.0.0.1 port 2121, user and password "lobby".
 public class FtpTests
 {
-    readonly FTPUtility ftp = new FTPUtility("127.0.0.1", "lobby", "lobby", "21");
+    readonly FTPUtility ftp = new FTPUtility("127.0.0.1", "lobby", "lobby", "2121");
     readonly string local = Directory.CreateTempSubdirectory().FullName;
 
     [Fact]
@@ -36,7 +36,7 @@ public class FtpTests
         ftp.Rename(folder + "/stage.txt", "renamed.txt");
         Assert.Equal(new[] { "renamed.txt" }, ftp.GetFileList(folder));
         ftp.DeleteFTP(folder + "/renamed.txt");
-        Assert.Null(ftp.GetFileList(folder));
+        Assert.Empty(ftp.GetFileList(folder));
     }
 
     [Fact]
