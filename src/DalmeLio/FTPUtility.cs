@@ -88,16 +88,14 @@ namespace DalmeLio
             try
             {
                 string uri = "ftp://" + this.ftpServerIP + ":" + this.ftpPort + "/" + fileName;
-                FtpWebRequest ftpWebRequest = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + this.ftpServerIP + ":" + this.ftpPort + "/" + fileName));
+                FtpWebRequest ftpWebRequest = (FtpWebRequest)FtpWebRequest.Create(new Uri(uri));
                 ftpWebRequest.Credentials = new NetworkCredential(this.ftpUserID, this.ftpPassword);
                 ftpWebRequest.KeepAlive = false;
                 ftpWebRequest.Method = WebRequestMethods.Ftp.DeleteFile;
-                string result = String.Empty;
                 FtpWebResponse response = (FtpWebResponse)ftpWebRequest.GetResponse();
-                long size = response.ContentLength;
                 Stream datastream = response.GetResponseStream();
                 StreamReader sr = new StreamReader(datastream);
-                result = sr.ReadToEnd();
+                sr.ReadToEnd();
                 sr.Close();
                 datastream.Close();
                 response.Close();
@@ -169,7 +167,6 @@ namespace DalmeLio
         /// 列出FTP服务器上面当前目录的所有文件和目录
         public String[] GetFileList(string subFolder)
         {
-            string[] downloadFiles;
             StringBuilder result = new StringBuilder();
             try
             {
@@ -198,8 +195,7 @@ namespace DalmeLio
             }
             catch
             {
-                downloadFiles = null;
-                return downloadFiles;
+                return null;
             }
         }
         // check the path exist
@@ -232,11 +228,10 @@ namespace DalmeLio
                 reqFTP.UseBinary = true;
                 reqFTP.UsePassive = this.usePassive;
                 reqFTP.Credentials = new NetworkCredential(this.ftpUserID, this.ftpPassword);
-                FtpWebResponse qresponse = (FtpWebResponse)reqFTP.GetResponse();
-                Stream ftpStream = qresponse.GetResponseStream();
-                long cl = qresponse.ContentLength;
+                FtpWebResponse response = (FtpWebResponse)reqFTP.GetResponse();
+                Stream ftpStream = response.GetResponseStream();
                 if(ftpDNTotalSizeEvt != null)
-                    ftpDNTotalSizeEvt(cl);
+                    ftpDNTotalSizeEvt(response.ContentLength);
 
                 int bufferSize = 2048;
                 int readCount;
@@ -254,7 +249,7 @@ namespace DalmeLio
 
                 ftpStream.Close();
                 outputStream.Close();
-                qresponse.Close();
+                response.Close();
                 return true;
             }
             catch
