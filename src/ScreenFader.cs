@@ -25,7 +25,7 @@ public class ScreenFader : MonoBehaviour {
     private bool bIsFadingOut = false; 
 
     private bool bIsFadeWaiting = false;
-    private float fFadeWaitStartTime = 0.0f;
+    private float fFadeWaitEndTime = 0.0f;
 
     public FadeType eFadeType = FadeType.FadeOut;
 
@@ -76,9 +76,8 @@ public class ScreenFader : MonoBehaviour {
 
         if (bIsFadeWaiting)
         {
-            // fFadeWaitStartTime holds the end of the wait, set from fadeOutInWaitTime once the
-            // screen is opaque.
-            if (Time.time >= fFadeWaitStartTime)
+            // The wait's end is set from fadeOutInWaitTime once the screen is opaque.
+            if (Time.time >= fFadeWaitEndTime)
             {
                 bIsFadeWaiting = false;
                 fFadeDir = -1.0f;
@@ -115,7 +114,7 @@ public class ScreenFader : MonoBehaviour {
                 // opaque.
                 if (fAlpha >= 1.0f && bIsFadingOut)
                 {
-                    fFadeWaitStartTime = Time.time + fadeOutInWaitTime;
+                    fFadeWaitEndTime = Time.time + fadeOutInWaitTime;
                     bIsFadeWaiting = true;
 
                     if (onCompletedFadeOut != null)
