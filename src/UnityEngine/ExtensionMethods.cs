@@ -20,10 +20,10 @@ public static class ExtensionMethods
         // With a delay of zero or less the method runs in the same frame the coroutine starts.
         if (delay > 0) yield return new WaitForSeconds(delay);
 
-        System.Type instance = behaviour.GetType();
-        // GetMethod finds only public methods; a non-public or missing name leaves mthd null.
-        MethodInfo mthd = instance.GetMethod(method);
-        mthd.Invoke(behaviour, new object[] { options });
+        System.Type type = behaviour.GetType();
+        // GetMethod finds only public methods; a non-public or missing name leaves methodInfo null.
+        MethodInfo methodInfo = type.GetMethod(method);
+        methodInfo.Invoke(behaviour, new object[] { options });
         yield return null;
     }
 
