@@ -219,10 +219,10 @@ public class GaragePanel : MenuPanel
 
             renderTankList[i] = instanceTankScript;
 
-            GameObject ins = Instantiate(_garageProp);
-            ins.transform.SetParent(GarageList[i].transform);
-            ins.transform.localPosition = Vector3.zero;
-            ins.transform.localRotation = Quaternion.Euler(new Vector3(-30, 0, 0));
+            GameObject _propInstance = Instantiate(_garageProp);
+            _propInstance.transform.SetParent(GarageList[i].transform);
+            _propInstance.transform.localPosition = Vector3.zero;
+            _propInstance.transform.localRotation = Quaternion.Euler(new Vector3(-30, 0, 0));
             instanceTankScript.BoxInstance = Instantiate(_garageBox);
             instanceTankScript.BoxInstance.transform.SetParent(GarageList[i].transform);
             instanceTankScript.BoxInstance.transform.localPosition = Vector3.zero;
@@ -273,10 +273,10 @@ public class GaragePanel : MenuPanel
 
         if (_scroll.currentIndex >= renderTankList.Length) return;
 
-        TBL.Unit.Sheet1.Values _unillBase = TableManager.GetUnitBase(_scroll.currentIndex);
+        TBL.Unit.Sheet1.Values _unitbaseData = TableManager.GetUnitBase(_scroll.currentIndex);
 
         // Tanks are paid in medals; a shortfall shows message 1045 and sends nothing.
-        if(_unillBase.Price > UserInfoManager.Instance.m_UserInfo.m_Medal)
+        if(_unitbaseData.Price > UserInfoManager.Instance.m_UserInfo.m_Medal)
         {
             Utilities.Singleton<MainLobby>.s_Instance.ShowMessagePopup(1045);
             return;
@@ -326,7 +326,6 @@ public class GaragePanel : MenuPanel
         //Error Packet Recv
         ErrorMessage = (System.Exception error) =>
         {
-            System.Exception _error = error;
         };
 
         AsyncSocket.Instance.AsyncProcess(SendMessage, RecvMessage, ErrorMessage);
@@ -443,7 +442,6 @@ public class GaragePanel : MenuPanel
         //Error Packet Recv
         ErrorMessage = (System.Exception error) =>
         {
-            System.Exception _error = error;
         };
 
         AsyncSocket.Instance.AsyncProcess(SendMessage, RecvMessage, ErrorMessage);

@@ -115,7 +115,6 @@ public class InAppShopPanel : MenuPanel
         //Error Packet Recv
         ErrorMessage = (System.Exception error) =>
         {
-            System.Exception _error = error;
         };
 
         AsyncSocket.Instance.AsyncProcess(SendMessage, RecvMessage, ErrorMessage);

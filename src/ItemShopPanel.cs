@@ -196,7 +196,6 @@ public class ItemShopPanel : MenuPanel
         //Error Packet Recv
         ErrorMessage = (System.Exception error) =>
         {
-            System.Exception _error = error;
         };
 
         AsyncSocket.Instance.AsyncProcess(SendMessage, RecvMessage, ErrorMessage);
