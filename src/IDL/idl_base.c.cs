@@ -261,7 +261,7 @@ namespace IDL{
 		[NonSerialized]
 		public const int size = 65536;
 
-		public byte[] elementVector = new byte[65536];
+		public byte[] elementVector = new byte[VarBinary.size];
 
 		public VarBinary(){
 			for ( int i = 0; i < VarBinary.size; i += 1){
