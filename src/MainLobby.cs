@@ -60,7 +60,6 @@ public class MainLobby : Utilities.Singleton<MainLobby>
         //Error Packet Recv
         ErrorMessage = (System.Exception error) =>
         {
-            System.Exception _error = error;
         };
 
         AsyncSocket.Instance.AsyncProcess(SendMessage, RecvMessage, ErrorMessage);
